@@ -1,0 +1,11 @@
+using UnityEngine;
+
+public class LockedLevels : MonoBehaviour
+{
+    public GameObject Lock;
+
+    public void UnLockLevels()
+    {
+        Lock.SetActive(false);
+    }
+}
