@@ -260,10 +260,11 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName)
         {
-            if (Array.IndexOf(scenes, sceneName) < 0)
+            int index = Array.IndexOf(scenes, sceneName);
+            if (index < 0)
                 Debug.Log("Scene '" + sceneName + "' is not in the build settings");
             else
-                active = Array.IndexOf(scenes, sceneName);
+                active = index;
         }
 
         // Starts the player anew: no objects yet, the scenes in build order, the first one active.
