@@ -99,11 +99,12 @@ public static class Program
     // One FixedUpdate each: move to a, press, move to b, let go.
     public static void Swipe(Vector2 a, Vector2 b)
     {
+        var blade = GameObject.Find("Blade");
         foreach (var (position, pressed) in new[] { (a, false), (a, true), (b, true), (b, false) })
         {
             Input.mousePosition = position;
             Input.mouseButtons[0] = pressed;
-            GameObject.Find("Blade").SendMessage("FixedUpdate");
+            blade.SendMessage("FixedUpdate");
         }
     }
 
