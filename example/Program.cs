@@ -113,7 +113,7 @@ public static class Program
         var lev = UnityEngine.Object.FindObjectOfType<LevelManager>();
         var panels = Enumerable.Range(0, lev.PopUp.transform.childCount).Select(lev.PopUp.transform.GetChild)
             .Where(p => p.gameObject.activeSelf).Select(p => p.gameObject.name);
-        int world = Enumerable.Range(1, 8).Last(n => n == 1 || PlayerPrefs.GetInt("World" + n) == 1);
+        int world = Enumerable.Range(1, 9).Last(n => n == 1 || PlayerPrefs.GetInt("World" + n) == 1);
         Console.WriteLine("coins " + lev.CoinsText.text + ", world " + world + ", mini game plays " + lev.MiniGameText.text
             + ", latest level " + lev.LatestLevel.name + ", scene " + SceneManager.GetActiveScene().name
             + ", popup " + (lev.PopUpActive ? "shown" : "hidden") + ", panels [" + string.Join(", ", panels)

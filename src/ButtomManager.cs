@@ -140,7 +140,7 @@ public class ButtomManager : MonoBehaviour
                 for (int i = 1; i < 127; i++)
                 {
                     PlayerPrefs.SetInt(i.ToString(), 1);
-                    PlayerPrefs.SetInt("World8", 1);
+                    PlayerPrefs.SetInt("World9", 1);
 
                     GameObject.Find(i.ToString()).GetComponent<LockedLevels>().UnLockLevels();
                 }

@@ -37,6 +37,8 @@ public class InputManager : MonoBehaviour {
     {
         if (Input.touchSupported)
         {
+            if (Input.touchCount == 0)
+                return;
             t = Input.GetTouch(0);
             if (t.phase == TouchPhase.Moved)
             {

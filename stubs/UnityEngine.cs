@@ -217,6 +217,7 @@ namespace UnityEngine
     {
         public static bool touchSupported;
         public static Touch[] touches = new Touch[0];
+        public static int touchCount => touches.Length;
         public static Vector3 mousePosition;
         public static bool[] mouseButtons = new bool[3];
         public static Touch GetTouch(int index) => touches[index];

@@ -38,6 +38,12 @@ public class GameTests
         Assert.False(Locked(31));
         Assert.True(Locked(32));
         Assert.Equal("100", lev.CoinsText.text);
+
+        PlayerPrefs.SetInt("TotalCoins", 700);
+        PlayerPrefs.SetInt("120", 1);
+        lev.TotalHeartCheck();
+        bm.btnUnlock();
+        Assert.Equal(1, PlayerPrefs.GetInt("World9"));
     }
 
     [Fact]
@@ -145,6 +151,9 @@ public class GameTests
     public void TouchMovedAcrossTheRopeCutsIt()
     {
         Input.touchSupported = true;
+        Input.touches = new Touch[0];
+        GameObject.Find("Blade").SendMessage("FixedUpdate");
+        Assert.NotNull(GameObject.Find("Rope"));
         Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 400), deltaPosition = new Vector2(200, 0) } };
         GameObject.Find("Blade").SendMessage("FixedUpdate");
         Assert.Null(GameObject.Find("Rope"));
