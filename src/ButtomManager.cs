@@ -164,9 +164,9 @@ public class ButtomManager : MonoBehaviour
    /// The argument is added to the stored total as a coin amount: 700 coins plus 500 gives 1200. A
    /// negative value would subtract.
    /// </summary>
-   public void SetCion(int id)
+   public void SetCion(int coins)
     {
-        PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") + id);
+        PlayerPrefs.SetInt("TotalCoins", PlayerPrefs.GetInt("TotalCoins") + coins);
         lev.CoinsTextSet();
         btnPopUpHide();
     }
