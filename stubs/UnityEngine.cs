@@ -192,7 +192,7 @@ namespace UnityEngine
                 enter = Math.Max(enter, Math.Min(t0, t1));
                 exit = Math.Min(exit, Math.Max(t0, t1));
             }
-            return enter <= exit ? enter : (float?)null;
+            return enter <= exit ? enter : null;
         }
     }
 
