@@ -151,11 +151,12 @@ public class GameTests
     public void TouchMovedAcrossTheRopeCutsIt()
     {
         Input.touchSupported = true;
+        var blade = GameObject.Find("Blade");
         Input.touches = new Touch[0];
-        GameObject.Find("Blade").SendMessage("FixedUpdate");
+        blade.SendMessage("FixedUpdate");
         Assert.NotNull(GameObject.Find("Rope"));
         Input.touches = new[] { new Touch { phase = TouchPhase.Moved, position = new Vector2(500, 400), deltaPosition = new Vector2(200, 0) } };
-        GameObject.Find("Blade").SendMessage("FixedUpdate");
+        blade.SendMessage("FixedUpdate");
         Assert.Null(GameObject.Find("Rope"));
     }
 }
